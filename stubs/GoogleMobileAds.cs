@@ -1,0 +1,31 @@
+// Stand-in for the Google Mobile Ads plugin: no ad network is reached; the banner keeps and prints its state.
+namespace GoogleMobileAds.Api {
+
+    public enum AdSize { Banner }
+
+    public enum AdPosition { Bottom }
+
+    public class AdRequest {
+        public class Builder {
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class BannerView {
+
+        public string state = "created";
+
+        public BannerView(string adUnitId, AdSize size, AdPosition position) { }
+
+        public void LoadAd(AdRequest request) { Set("loaded"); }
+        public void Show() { Set("shown"); }
+        public void Hide() { Set("hidden"); }
+        public void Destroy() { Set("destroyed"); }
+
+        void Set(string value)
+        {
+            state = value;
+            System.Console.WriteLine("banner " + value);
+        }
+    }
+}
