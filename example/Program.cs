@@ -27,9 +27,7 @@ public static class Scene {
         controller.rotSpeed = 30;
         controller.gravity = -20;
         controller.jumpForce = 300;
-        controller.maxHeight = 10;
         controller.maxVelocityY = 5;
-        controller.minVelocityY = -10;
         controller.Accelerometer = true;
         unlock = new GameObject("Unlock Stage");
         unlock.SetActive(false);
@@ -72,8 +70,7 @@ public static class Scene {
             default: Touch(word, true); break;
         }
         Engine.Frame();
-        return word + ": position " + beo.transform.position + ", velocity y " + beo.GetComponent<Rigidbody>().velocity.y.ToString("F2")
-            + ", score " + GameObject.Find("Score Text").GetComponent<TextMesh>().text + (Global.gamePlaying ? ", playing" : ", over")
-            + (unlock.activeSelf ? ", stage unlocked" : "");
+        return $"{word}: position {beo.transform.position}, velocity y {beo.GetComponent<Rigidbody>().velocity.y:F2}, score {GameObject.Find("Score Text").GetComponent<TextMesh>().text}, "
+            + (Global.gamePlaying ? "playing" : "over") + (unlock.activeSelf ? ", stage unlocked" : "");
     }
 }

@@ -7,13 +7,11 @@ namespace GoogleMobileAds.Api {
 
     public class AdRequest {
         public class Builder {
-            public AdRequest Build() { return new AdRequest(); }
+            public AdRequest Build() => new AdRequest();
         }
     }
 
     public class BannerView {
-
-        public string state = "created";
 
         public BannerView(string adUnitId, AdSize size, AdPosition position) { }
 
@@ -22,10 +20,6 @@ namespace GoogleMobileAds.Api {
         public void Hide() { Set("hidden"); }
         public void Destroy() { Set("destroyed"); }
 
-        void Set(string value)
-        {
-            state = value;
-            System.Console.WriteLine("banner " + value);
-        }
+        void Set(string state) { System.Console.WriteLine("banner " + state); }
     }
 }

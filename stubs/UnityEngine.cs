@@ -34,7 +34,6 @@ namespace UnityEngine {
             return new Quaternion(x * sin, y * sin, z * sin, MathF.Cos(half));
         }
 
-        // t clamped to 0..1, the result normalized.
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
         {
             t = Math.Clamp(t, 0, 1);
@@ -77,7 +76,6 @@ namespace UnityEngine {
         public static float GetAxis(string axis) => axis == "Horizontal" ? horizontal : 0;
     }
 
-    // In memory, for as long as the program runs.
     public static class PlayerPrefs {
         static Dictionary<string, int> ints = new Dictionary<string, int>();
         public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out int value) ? value : defaultValue;
@@ -203,7 +201,6 @@ namespace UnityEngine {
         public string name;
     }
 
-    // Prints what it plays.
     public class AudioSource : Component {
         public AudioClip clip;
         public bool isPlaying;
