@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads plugin: no ad network is reached; the banner keeps and prints its state.
+// Stand-in for the Google Mobile Ads plugin: no ad network is reached; the banner prints its state.
 namespace GoogleMobileAds.Api {
 
     public enum AdSize { Banner }
