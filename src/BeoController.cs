@@ -92,7 +92,7 @@ public class BeoController : MonoBehaviour {
 
                 // Rolls the bird around z against the steer direction; lerping by Time.deltaTime
                 // eases the tilt in over several frames.
-                _transform.rotation = Quaternion.Lerp(_transform.rotation, Quaternion.Euler(new Vector3(0, _transform.rotation.y, curRotSpeed * -moveX)), Time.deltaTime); 
+                _transform.rotation = Quaternion.Lerp(_transform.rotation, Quaternion.Euler(new Vector3(0, _transform.rotation.eulerAngles.y, curRotSpeed * -moveX)), Time.deltaTime); 
             }
             else
             {

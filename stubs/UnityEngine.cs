@@ -34,9 +34,18 @@ namespace UnityEngine {
             return new Quaternion(x * sin, y * sin, z * sin, MathF.Cos(half));
         }
 
+        // In degrees, 0 to 360.
+        public Vector3 eulerAngles {
+            get {
+                Vector3 f = this * Vector3.forward;
+                return new Vector3(Degrees(MathF.Asin(-f.y)), Degrees(MathF.Atan2(f.x, f.z)), Degrees(MathF.Atan2((this * Vector3.right).y, (this * Vector3.up).y)));
+            }
+        }
+
+        static float Degrees(float radians) => (radians * 180 / MathF.PI + 360) % 360;
+
         public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
         {
-            t = Math.Clamp(t, 0, 1);
             Quaternion q = new Quaternion(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
             float n = MathF.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
             return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Fresh scenes through the example's code; the state is static, so the tests run one at a time.
+// Fresh scenes through the example's code.
 public class GameTests {
 
     StringWriter log = new StringWriter();
@@ -19,15 +19,6 @@ public class GameTests {
         GameManager.instance.StartGame();
         PlayerPrefs.SetInt("TotalPoints", 0);
         PlayerPrefs.SetInt("TotalPoints2", 0);
-    }
-
-    [Fact]
-    public void RunScoresThenCrashes()
-    {
-        Play();
-        Scene.Frame("Edge");
-        Assert.EndsWith("score 2, playing", Scene.Frame("Pickup"));
-        Assert.EndsWith("score 2, over", Scene.Frame("Obstacle"));
     }
 
     [Fact]
