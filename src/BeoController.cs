@@ -45,7 +45,7 @@ public class BeoController : MonoBehaviour {
         curSideSpeed = 0;
 
         // prevent beo from falling at the beginning
-        Physics.gravity = new Vector3(0, 0, 0);
+        Physics.gravity = Vector3.zero;
     }
 
     public void StartFlapping()
@@ -98,7 +98,7 @@ public class BeoController : MonoBehaviour {
             {
                 // With no input, it moves halfway back to level each frame, so a 20° roll becomes
                 // about 10°, then about 5°.
-                _transform.rotation = Quaternion.Lerp(_transform.rotation, Quaternion.Euler(new Vector3(0, 0, 0)), 0.5f);
+                _transform.rotation = Quaternion.Lerp(_transform.rotation, Quaternion.identity, 0.5f);
             }
 
             // limit upward speed when flying up too quickly
